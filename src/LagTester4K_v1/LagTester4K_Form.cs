@@ -469,13 +469,12 @@ namespace LagTester4K_v1
         }
 
         /// <summary>
-        /// Returns the largest sample, or 0 when there are no positive samples. The last element is
-        /// never looked at.
+        /// Returns the largest sample, or 0 when there are no positive samples.
         /// </summary>
         short findMax(short[] array)
         {
             short largest = 0;
-            for (int i = 0; i < (array.Length - 1); i++)
+            for (int i = 0; i < array.Length; i++)
             {
                 if (array[i] > largest)
                 {

@@ -111,4 +111,33 @@ namespace PelriTro
         p594MHz,
         p742_5MHz,
     };
+
+    /// <summary>
+    /// One entry of the video format list: the LB4KVideoFormat value and its label.
+    /// </summary>
+    public class VideoFormat
+    {
+        public int enumID;
+        public string name;
+
+        // The combo boxes show the label.
+        public override string ToString()
+        {
+            return name;
+        }
+    }
+
+    /// <summary>
+    /// One entry of the pixel clock list: the LB4KPixelClockRate value and its label.
+    /// </summary>
+    public class ClockRate
+    {
+        public int enumID;
+        public string name;
+
+        public override string ToString()
+        {
+            return name;
+        }
+    }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -54,6 +55,7 @@ namespace LagTester4K_v1.Tests
         }
 
         private Exception m_uiException;
+        private readonly List<IAsyncResult> m_handlerCalls = new List<IAsyncResult>();
 
         private void recordException(object sender, ThreadExceptionEventArgs e)
         {
@@ -87,7 +89,7 @@ namespace LagTester4K_v1.Tests
         public void Start(Form form, string handler)
         {
             MethodInfo method = form.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic);
-            form.BeginInvoke((Action)(() => method.Invoke(form, new object[] { null, EventArgs.Empty })));
+            m_handlerCalls.Add(form.BeginInvoke((Action)(() => method.Invoke(form, new object[] { null, EventArgs.Empty }))));
         }
 
         /// <summary>
@@ -130,14 +132,16 @@ namespace LagTester4K_v1.Tests
         public void Click(Form form, string buttonName)
         {
             var button = (Button)form.Controls.Find(buttonName, true)[0];
-            form.BeginInvoke((Action)button.PerformClick);
+            m_handlerCalls.Add(form.BeginInvoke((Action)button.PerformClick));
         }
 
         public void Dispose()
         {
+            // The handlers that the test started return before the program is closed.
+            Assert.True(m_handlerCalls.All(call => call.AsyncWaitHandle.WaitOne(10000)), "a handler did not return");
             if (m_uiThread.IsAlive)
                 OnUI(() => Form.Close());
-            m_uiThread.Join(10000);
+            Assert.True(m_uiThread.Join(10000), "the program did not end");
             Application.ThreadException -= recordException;
             for (int i = 0; i < m_settings.Length; i += 2)
                 Environment.SetEnvironmentVariable(m_settings[i], null);

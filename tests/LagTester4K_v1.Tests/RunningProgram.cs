@@ -137,7 +137,10 @@ namespace LagTester4K_v1.Tests
 
         public void Dispose()
         {
-            // The handlers that the test started return before the program is closed.
+            // The handlers that the test started return, once what they showed is closed, before
+            // the program is closed.
+            if (m_uiThread.IsAlive)
+                OnUI(() => Application.OpenForms.Cast<Form>().Where(f => f != Form).ToList().ForEach(f => f.Close()));
             Assert.True(m_handlerCalls.All(call => call.AsyncWaitHandle.WaitOne(10000)), "a handler did not return");
             if (m_uiThread.IsAlive)
                 OnUI(() => Form.Close());

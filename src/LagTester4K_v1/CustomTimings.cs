@@ -182,6 +182,7 @@ namespace LagTester4K_v1
 
         private void button1_Click_1(object sender, EventArgs e)
         {
+            loadParameterValues();
         }
 
         private void customSlotNumber_SelectedIndexChanged_1(object sender, EventArgs e)

@@ -187,7 +187,9 @@ static int next_measurement(unit_handle *unit)
 
 /* Input reports: each measurement of the settings' file, from its start for each handle, as
    reports of lag, sample count, first sample index and 28 samples; one report a call. After the
-   last, the call waits until the unit is unplugged, and then fails. */
+   last, the call waits until the unit is unplugged, and then fails. It fails as well when a signal
+   interrupts that wait, as a read that is cancelled does on Windows: Mono interrupts it so to stop
+   the thread at exit (and its garbage collector's signals can too, with nothing left to send). */
 EXPORT int32_t ReadFile(void *handle, unsigned char *buffer, int32_t length, int32_t *read, void *overlapped)
 {
     unit_handle *unit = as_handle(handle);
@@ -203,7 +205,8 @@ EXPORT int32_t ReadFile(void *handle, unsigned char *buffer, int32_t length, int
     if (unit->report_index == unit->report_count) {
         if (!unit->measurements || !next_measurement(unit)) {
             while (locked_present())
-                usleep(50000);
+                if (usleep(50000) != 0)
+                    break;
             return 0;
         }
         usleep(MEASUREMENT_PAUSE_US);

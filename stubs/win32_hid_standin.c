@@ -198,8 +198,8 @@ EXPORT int32_t ReadFile(void *handle, unsigned char *buffer, int32_t length, int
     if (!unit)
         return 0;
     if (!unit->opened) {
-        const char *path = getenv("LAGTESTER_MEASUREMENTS");
-        unit->measurements = path && *path ? fopen(path, "r") : NULL;
+        const char *path = setting("LAGTESTER_MEASUREMENTS", NULL);
+        unit->measurements = path ? fopen(path, "r") : NULL;
         unit->opened = 1;
     }
     if (unit->report_index == unit->report_count) {

@@ -694,6 +694,8 @@ namespace LagTester4K_v1
             // The form has closed. Stop looking for device events and free resources.
 
             Win32Usb.UnregisterForUsbEvents(m_UsbEventHandle);
+            if (selectedDevice != null)
+                selectedDevice.m_inputReportReceiver = null;
             if (disposing)
             {
                 if (components != null)

@@ -121,6 +121,7 @@ namespace LagTester4K_v1
             {
                 pixelClock.Items.Add(rate);
             }
+            pixelClock.SelectedIndex = 0;
 
             // Loading runs before the first total update so the labels show the stored timing
             // rather than the designer defaults of 1.
@@ -157,9 +158,9 @@ namespace LagTester4K_v1
             for (int i = 0; i < 5; i++)
             {
                 // Each word holds two name characters, the first in the low byte. For example "AB"
-                // gives 'A' + 'B' * 256 = 65 + 66 * 256 = 16961. A character above 255 makes the
-                // sum too large for a ushort, so the cast keeps only the low 16 bits.
-                timing[12 + i] = (ushort)(name[i * 2] + name[i * 2 + 1] * 256);
+                // gives 'A' + 'B' * 256 = 65 + 66 * 256 = 16961. Only the low byte of each
+                // character is kept, so a character above 255 does not spill into its neighbour.
+                timing[12 + i] = (ushort)((name[i * 2] & 255) + (name[i * 2 + 1] & 255) * 256);
             }
 
             // Words 17 to 19 are fixed values that are always sent unchanged. No field of the form
@@ -298,7 +299,8 @@ namespace LagTester4K_v1
                 vSyncWidth.Value = timing[6];
                 vBackPorch.Value = timing[7];
                 // Stored divider indexes of 3 or more are ignored, and the current selection is
-                // kept, because each list holds only three entries.
+                // kept, because each list holds only three entries. The pixel clock is restored the
+                // same way.
                 if (timing[8] < 3)
                 {
                     testSignalDivider.SelectedIndex = timing[8];
@@ -306,6 +308,10 @@ namespace LagTester4K_v1
                 if (timing[9] < 3)
                 {
                     sampleSignalLineDivider.SelectedIndex = timing[9];
+                }
+                if (timing[11] < pixelClock.Items.Count)
+                {
+                    pixelClock.SelectedIndex = timing[11];
                 }
 
                 interlaced.Checked = (timing[10] & 1) != 0;

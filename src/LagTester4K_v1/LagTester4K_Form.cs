@@ -95,10 +95,12 @@ namespace LagTester4K_v1
             // A count above 32767 wraps to a negative Int16, and allocating the array then throws.
             Int16 sampleLength = (Int16)(reportData[4] + (reportData[5] << 8));
             // The buffer is reallocated only when the length changes, so samples from earlier
-            // reports of the same capture are kept and each report fills in its own slice.
-            if (this.sampleData == null || this.sampleData.Length != sampleLength)
+            // reports of the same capture are kept and each report fills in its own slice. The field
+            // is read once, so a buffer that updateUI drops meanwhile is not then read as null.
+            short[] samples = this.sampleData;
+            if (samples == null || samples.Length != sampleLength)
             {
-                this.sampleData = new short[sampleLength];
+                samples = this.sampleData = new short[sampleLength];
             }
             // Samples go in at sampleStartIndex, so a full curve is built from several reports, 28
             // samples each. For example, a start index of 56 fills entries 56 to 83.
@@ -110,9 +112,9 @@ namespace LagTester4K_v1
                 short sample = (short)(reportData[sampleDataOffset + sampleIndex * 2] + (reportData[sampleDataOffset + sampleIndex * 2 + 1] << 8));
                 // Samples that fall past the end of the buffer are dropped, so a last report that
                 // is only partly used does no harm.
-                if (sampleStartIndex + sampleIndex < sampleData.Length)
+                if (sampleStartIndex + sampleIndex < samples.Length)
                 {
-                    sampleData[sampleStartIndex + sampleIndex] = sample;
+                    samples[sampleStartIndex + sampleIndex] = sample;
                 }
 
             }
@@ -242,8 +244,7 @@ namespace LagTester4K_v1
 
         /// <summary>
         /// The removed device is first matched against the selected one and then against the list,
-        /// both on the device path, ignoring case. The removed device stays in connectedDevices, so
-        /// the next updateUI lists it again.
+        /// both on the device path, ignoring case, and is taken out of connectedDevices.
         /// </summary>
         protected virtual void OnDeviceRemoved(EventArgs args, String path)        // Device removed event handler. 
         {
@@ -269,7 +270,10 @@ namespace LagTester4K_v1
             }
 
             if (removedDevice != null)
+            {
                 selectedDeviceCombo.Items.Remove(removedDevice.details.serialNumber);
+                connectedDevices.Remove(removedDevice);
+            }
             updateUI();
             if (DeviceRemoved != null)
             {
@@ -518,12 +522,14 @@ namespace LagTester4K_v1
 
         /// <summary>
         /// Draws the curve into an off-screen bitmap and copies it in one step. Each column is a
-        /// vertical line from the bottom up to the scaled sample. The bitmap is not disposed after
-        /// use.
+        /// vertical line from the bottom up to the scaled sample. The bitmap is disposed once
+        /// copied. The buffer is read once, as the report receiver may replace it meanwhile, and
+        /// nothing is drawn while it is empty.
         /// </summary>
         private void pixelResponse_Paint_1(object sender, PaintEventArgs e)
         {
-            if (sampleData == null) return;
+            short[] samples = sampleData;
+            if (samples == null || samples.Length == 0) return;
             myPen.Width = 1;   // line/border thickness
             
             Bitmap bitmap;
@@ -534,12 +540,12 @@ namespace LagTester4K_v1
                 int width = pixelResponse.Width;
                 int height = pixelResponse.Height;
                 float calcvalue = 1;
-                short maxvalue = findMax(sampleData);
+                short maxvalue = findMax(samples);
                 if (maxvalue > 0)
                 {
                     calcvalue = (float)height / (float)maxvalue;
                 }
-                float division = (float)width / (float)sampleData.Length;
+                float division = (float)width / (float)samples.Length;
 
                 int lasti = 0;
                 for (int i = 0, x = 0; x < (width - 1); x++)
@@ -548,7 +554,7 @@ namespace LagTester4K_v1
                     Point[] curPoint =
 {
                         new Point(x,height),
-                        new Point(x,height-(int)((float)sampleData[i]*calcvalue))
+                        new Point(x,height-(int)((float)samples[i]*calcvalue))
 
                     };
 
@@ -556,6 +562,7 @@ namespace LagTester4K_v1
                 }
             }
             e.Graphics.DrawImageUnscaled(bitmap, 0, 0);
+            bitmap.Dispose();
         }
 
 

@@ -21,6 +21,7 @@ namespace LagTester4K_v1.Tests
                 Assert.Equal("1080p60   ", text(program, dialog, "customSlotName"));
                 Assert.Equal("2200", text(program, dialog, "totalPixelsLabel"));
                 Assert.Equal(32, program.OnUI(() => ((ComboBox)find(dialog, "pixelClock")).Items.Count));
+                Assert.Equal("148.5MHz", text(program, dialog, "pixelClock"));
 
                 decimal[] timing = { 3840, 176, 88, 296, 2160, 8, 10, 72 };
                 setValues(program, dialog, timing);
@@ -28,6 +29,9 @@ namespace LagTester4K_v1.Tests
                 saveThenGet(program, dialog);
                 Assert.Equal(timing, values(program, dialog));
                 Assert.Equal("MyTiming  ", text(program, dialog, "customSlotName"));
+                // Saved without choosing a clock, the timing keeps the stored one (index 19).
+                Assert.Equal(19, program.OnUI(() => program.Form.getCustomResolution(0))[11]);
+                Assert.Equal("148.5MHz", text(program, dialog, "pixelClock"));
 
                 cancel(program, dialog);
             }
@@ -106,6 +110,7 @@ namespace LagTester4K_v1.Tests
             program.OnUI(() =>
             {
                 find(dialog, "customSlotName").Text = "";
+                ((ComboBox)find(dialog, "pixelClock")).SelectedIndex = -1;
                 foreach (string flag in m_flags)
                     ((CheckBox)find(dialog, flag)).Checked = false;
                 ((Button)find(dialog, "button1")).PerformClick();

@@ -55,12 +55,15 @@ namespace LagTester4K_v1.Tests
         [Fact]
         public void MeasurementShowsItsLagAndItsCurve()
         {
-            // 60 samples come in three reports; the largest is the last.
+            // A measurement without samples comes first, then 60 samples in three reports; the
+            // largest is the last.
             string measurements = Path.GetTempFileName();
-            File.WriteAllText(measurements, "16683 " + string.Join(" ", Enumerable.Repeat("100", 59)) + " 400\n");
+            File.WriteAllText(measurements, "12000\n16683 " + string.Join(" ", Enumerable.Repeat("100", 59)) + " 400\n");
             using (var program = new RunningProgram("LAGTESTER_MEASUREMENTS", measurements))
             {
                 Control curve = program.Form.Controls["pixelResponse"];
+                RunningProgram.WaitFor(() => program.Text("lagMeasurementLabel") == "12ms");
+                program.OnUI(() => curve.Refresh());
                 RunningProgram.WaitFor(() => program.Text("lagMeasurementLabel") == "16.683ms");
                 // Scaled to the largest sample, 100 reaches a quarter of the way up the panel.
                 RunningProgram.WaitFor(() => program.OnUI(() =>

@@ -110,9 +110,7 @@ namespace PelriTro
                 case LB4KVideoFormat.k1280x1024p180: return  "47: 1280x1024p180";
                 case LB4KVideoFormat.k1280x1024p240: return  "48: 1280x1024p240";
                 case LB4KVideoFormat.k1280x2880p120: return  "49: 1280x2880p120";
-                // This label is the same as the one above it, so the two formats cannot be told
-                // apart by name in a list.
-                case LB4KVideoFormat.k1280x2880p120d2: return  "49: 1280x2880p120";
+                case LB4KVideoFormat.k1280x2880p120d2: return  "50: 1280x2880p120";
 
                 case LB4KVideoFormat.kCustom1:             return "130: Custom 1";
                 case LB4KVideoFormat.kCustom2:             return "131: Custom 2";
@@ -228,8 +226,6 @@ namespace PelriTro
                 case LB4KVideoFormat.k1280x1024p180: return  new byte[] {0x00, 0x02, 0x01, 46, 0};
                 case LB4KVideoFormat.k1280x1024p240: return  new byte[] {0x00, 0x02, 0x01, 47, 0};
                 case LB4KVideoFormat.k1280x2880p120: return  new byte[] {0x00, 0x02, 0x01, 48, 0};
-                // This gets its own code (49), even though its label in stringForEnum is the same
-                // as the format above it.
                 case LB4KVideoFormat.k1280x2880p120d2: return  new byte[] {0x00, 0x02, 0x01, 49, 0};
 
                 // The custom formats use codes 241 to 245, which do not line up with the 130 to
@@ -288,9 +284,8 @@ namespace PelriTro
         public static byte[] reportDataForGetCustomResolution(ushort slotNumber)
         {
 
-            // The slot number is not placed in the report; bytes 3 and 4 are always zero, unlike
-            // the set command, which carries the slot there.
-            return new byte[] {0x00, 0x06, 0x01, 0x00, 0x00};
+            // Bytes 3 and 4 carry the slot number, little-endian, as in the set command.
+            return new byte[] {0x00, 0x06, 0x01, (byte)(slotNumber & 0xFF), (byte)((slotNumber >> 8) & 0xFF)};
         }
         
 

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using PelriTro;
 using Xunit;
 
 namespace LagTester4K_v1.Tests
@@ -79,6 +80,13 @@ namespace LagTester4K_v1.Tests
                 }
                 cancel(program, dialog);
             }
+        }
+
+        [Fact]
+        public void GetReportAsksForTheGivenSlot()
+        {
+            // The slot goes in bytes 3 and 4, low byte first, as in the set report.
+            Assert.Equal(new byte[] { 0x00, 0x06, 0x01, 0x03, 0x01 }, LB4KHelper.reportDataForGetCustomResolution(0x0103));
         }
 
         /// <summary>

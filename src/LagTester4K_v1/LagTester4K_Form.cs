@@ -37,7 +37,7 @@ namespace LagTester4K_v1
 
         }
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void LagTester4K_Form_Load(object sender, EventArgs e)
         {
             graphicsTimer.Start();
             connectedDevices = new List<HIDDevice>();
@@ -57,7 +57,7 @@ namespace LagTester4K_v1
             CheckForLagTester();
         }
 
-        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void selectedDeviceCombo_SelectedIndexChanged(object sender, EventArgs e)
         {
 
         }
@@ -196,8 +196,8 @@ namespace LagTester4K_v1
                         {
                             int mode = result[3] + (result[4] << 8);
                             // For modes below 241, the mode is used directly as a combo index.
-                            // This relies on Form1_Load adding the formats in enumID order with no
-                            // gaps.
+                            // This relies on LagTester4K_Form_Load adding the formats in enumID
+                            // order with no gaps.
                             if (mode < resolutionCombo.Items.Count)
                             {
                                 resolutionCombo.SelectedIndex = mode;
@@ -362,7 +362,7 @@ namespace LagTester4K_v1
 
         }
 
-        private void label1_Click(object sender, EventArgs e)
+        private void currentDeviceLabel_Click(object sender, EventArgs e)
         {
 
         }
@@ -436,10 +436,10 @@ namespace LagTester4K_v1
 
             Console.WriteLine(String.Format("Current Version: {0}", selectedDevice.details.version));
 
-            // These combo index limits assume the list order set up in Form1_Load, where formats
-            // added for newer firmware come later. The checks go from the newest firmware
-            // requirement to the oldest, so the message names the highest version the chosen mode
-            // needs.
+            // These combo index limits assume the list order set up in LagTester4K_Form_Load,
+            // where formats added for newer firmware come later. The checks go from the newest
+            // firmware requirement to the oldest, so the message names the highest version the
+            // chosen mode needs.
             if (selectedDevice.details.version < 0x405 && resolutionCombo.SelectedIndex >= 48)
             {   // Modes added in 4.5
                 MessageBox.Show("Unavailable with this firmware, please update device to 4.5 or higher.");
@@ -604,7 +604,7 @@ namespace LagTester4K_v1
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void bootloadButton_Click(object sender, EventArgs e)
         {
             if (selectedDevice != null)
             {
@@ -613,8 +613,8 @@ namespace LagTester4K_v1
                 {
                     // Tells the device to enter its bootloader, then waits briefly before starting
                     // the external updater.
-                    byte[] bucketContentRequestData = LB4KHelper.reportDataForBootloading4KLagTester();
-                    int report_size = selectedDevice.setFeatureReport(bucketContentRequestData);
+                    byte[] bootloadRequestData = LB4KHelper.reportDataForBootloading4KLagTester();
+                    int report_size = selectedDevice.setFeatureReport(bootloadRequestData);
                     Console.WriteLine(report_size);
                     System.Threading.Thread.Sleep(30);
                     launchUpdater();
@@ -688,7 +688,7 @@ namespace LagTester4K_v1
 
         }
 
-        private void customButton_Click_1(object sender, EventArgs e)
+        private void customButton_Click(object sender, EventArgs e)
         {
 
             CustomTimings custom = new CustomTimings(this);
@@ -717,7 +717,7 @@ namespace LagTester4K_v1
         {
             this.components = new System.ComponentModel.Container();
             this.selectedDeviceCombo = new System.Windows.Forms.ComboBox();
-            this.currentDeviceCombo = new System.Windows.Forms.Label();
+            this.currentDeviceLabel = new System.Windows.Forms.Label();
             this.label1 = new System.Windows.Forms.Label();
             this.manufacturerLabel = new System.Windows.Forms.Label();
             this.productLabel = new System.Windows.Forms.Label();
@@ -750,17 +750,17 @@ namespace LagTester4K_v1
             this.selectedDeviceCombo.Name = "selectedDeviceCombo";
             this.selectedDeviceCombo.Size = new System.Drawing.Size(138, 21);
             this.selectedDeviceCombo.TabIndex = 0;
-            this.selectedDeviceCombo.SelectedIndexChanged += new System.EventHandler(this.comboBox1_SelectedIndexChanged);
+            this.selectedDeviceCombo.SelectedIndexChanged += new System.EventHandler(this.selectedDeviceCombo_SelectedIndexChanged);
             // 
-            // currentDeviceCombo
+            // currentDeviceLabel
             // 
-            this.currentDeviceCombo.AutoSize = true;
-            this.currentDeviceCombo.Location = new System.Drawing.Point(12, 15);
-            this.currentDeviceCombo.Name = "currentDeviceCombo";
-            this.currentDeviceCombo.Size = new System.Drawing.Size(81, 13);
-            this.currentDeviceCombo.TabIndex = 2;
-            this.currentDeviceCombo.Text = "Current Device:";
-            this.currentDeviceCombo.Click += new System.EventHandler(this.label1_Click);
+            this.currentDeviceLabel.AutoSize = true;
+            this.currentDeviceLabel.Location = new System.Drawing.Point(12, 15);
+            this.currentDeviceLabel.Name = "currentDeviceLabel";
+            this.currentDeviceLabel.Size = new System.Drawing.Size(81, 13);
+            this.currentDeviceLabel.TabIndex = 2;
+            this.currentDeviceLabel.Text = "Current Device:";
+            this.currentDeviceLabel.Click += new System.EventHandler(this.currentDeviceLabel_Click);
             // 
             // label1
             // 
@@ -940,7 +940,7 @@ namespace LagTester4K_v1
             this.bootloadButton.TabIndex = 27;
             this.bootloadButton.Text = "Bootload Device For Firmware Upgrade";
             this.bootloadButton.UseVisualStyleBackColor = true;
-            this.bootloadButton.Click += new System.EventHandler(this.button1_Click);
+            this.bootloadButton.Click += new System.EventHandler(this.bootloadButton_Click);
             // 
             // customButton
             // 
@@ -951,7 +951,7 @@ namespace LagTester4K_v1
             this.customButton.Text = "Custom...";
             this.customButton.UseVisualStyleBackColor = true;
             this.customButton.Visible = false;
-            this.customButton.Click += new System.EventHandler(this.customButton_Click_1);
+            this.customButton.Click += new System.EventHandler(this.customButton_Click);
             // 
             // LagTester4K_Form
             // 
@@ -978,14 +978,14 @@ namespace LagTester4K_v1
             this.Controls.Add(this.label4);
             this.Controls.Add(this.manufacturerLabel);
             this.Controls.Add(this.label1);
-            this.Controls.Add(this.currentDeviceCombo);
+            this.Controls.Add(this.currentDeviceLabel);
             this.Controls.Add(this.selectedDeviceCombo);
             this.MaximizeBox = false;
             this.MaximumSize = new System.Drawing.Size(760, 311);
             this.MinimumSize = new System.Drawing.Size(760, 311);
             this.Name = "LagTester4K_Form";
             this.Text = "4K Lag Tester Configuration V4.5";
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.LagTester4K_Form_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -993,7 +993,7 @@ namespace LagTester4K_v1
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.ComboBox selectedDeviceCombo;
-        private System.Windows.Forms.Label currentDeviceCombo;
+        private System.Windows.Forms.Label currentDeviceLabel;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label manufacturerLabel;
         private System.Windows.Forms.Label productLabel;

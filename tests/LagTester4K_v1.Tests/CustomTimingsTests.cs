@@ -95,7 +95,7 @@ namespace LagTester4K_v1.Tests
         private static CustomTimings open(RunningProgram program)
         {
             RunningProgram.WaitFor(() => program.OnUI(() => program.Form.getCustomResolution(0)).Length == 20);
-            program.Start(program.Form, "customButton_Click_1");
+            program.Start(program.Form, "customButton_Click");
             return RunningProgram.WaitFor(() => Application.OpenForms.OfType<CustomTimings>().FirstOrDefault(f => f.parent == program.Form && f.Visible));
         }
 

@@ -73,12 +73,12 @@ namespace LagTester4K_v1
         private Label label13;
         private BackgroundWorker backgroundWorker1;
         private GroupBox groupBox3;
-        private Button button3;
-        private Button button1;
+        private Button cancelButton;
+        private Button getButton;
         private TextBox customSlotName;
         private Label label37;
         private ComboBox customSlotNumber;
-        private Button button2;
+        private Button saveButton;
         private Label label36;
         private Label totalLinesLabel;
         private Label totalPixelsLabel;
@@ -129,7 +129,7 @@ namespace LagTester4K_v1
             updateTotals();
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void saveButton_Click(object sender, EventArgs e)
         {
             ushort[] timing = new ushort[20];
             timing[0] = (ushort)activePixels.Value;
@@ -176,17 +176,17 @@ namespace LagTester4K_v1
             }
         }
 
-        private void button3_Click_1(object sender, EventArgs e)
+        private void cancelButton_Click(object sender, EventArgs e)
         {
             Close();
         }
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void getButton_Click(object sender, EventArgs e)
         {
             loadParameterValues();
         }
 
-        private void customSlotNumber_SelectedIndexChanged_1(object sender, EventArgs e)
+        private void customSlotNumber_SelectedIndexChanged(object sender, EventArgs e)
         {
             updateTotals();
         }
@@ -405,12 +405,12 @@ namespace LagTester4K_v1
             this.label14 = new Label();
             this.backgroundWorker1 = new BackgroundWorker();
             this.groupBox3 = new GroupBox();
-            this.button3 = new Button();
-            this.button1 = new Button();
+            this.cancelButton = new Button();
+            this.getButton = new Button();
             this.customSlotName = new TextBox();
             this.label37 = new Label();
             this.customSlotNumber = new ComboBox();
-            this.button2 = new Button();
+            this.saveButton = new Button();
             this.label36 = new Label();
             this.groupBox2.SuspendLayout();
             ((ISupportInitialize)(this.vBackPorch)).BeginInit();
@@ -1056,12 +1056,12 @@ namespace LagTester4K_v1
             // 
             // groupBox3
             // 
-            this.groupBox3.Controls.Add(this.button3);
-            this.groupBox3.Controls.Add(this.button1);
+            this.groupBox3.Controls.Add(this.cancelButton);
+            this.groupBox3.Controls.Add(this.getButton);
             this.groupBox3.Controls.Add(this.customSlotName);
             this.groupBox3.Controls.Add(this.label37);
             this.groupBox3.Controls.Add(this.customSlotNumber);
-            this.groupBox3.Controls.Add(this.button2);
+            this.groupBox3.Controls.Add(this.saveButton);
             this.groupBox3.Controls.Add(this.label36);
             this.groupBox3.Location = new Point(12, 12);
             this.groupBox3.Name = "groupBox3";
@@ -1070,25 +1070,25 @@ namespace LagTester4K_v1
             this.groupBox3.TabStop = false;
             this.groupBox3.Text = "Custom Slot";
             // 
-            // button3
+            // cancelButton
             // 
-            this.button3.Location = new Point(345, 93);
-            this.button3.Name = "button3";
-            this.button3.Size = new Size(70, 21);
-            this.button3.TabIndex = 109;
-            this.button3.Text = "Cancel";
-            this.button3.UseVisualStyleBackColor = true;
-            this.button3.Click += new EventHandler(this.button3_Click_1);
+            this.cancelButton.Location = new Point(345, 93);
+            this.cancelButton.Name = "cancelButton";
+            this.cancelButton.Size = new Size(70, 21);
+            this.cancelButton.TabIndex = 109;
+            this.cancelButton.Text = "Cancel";
+            this.cancelButton.UseVisualStyleBackColor = true;
+            this.cancelButton.Click += new EventHandler(this.cancelButton_Click);
             // 
-            // button1
+            // getButton
             // 
-            this.button1.Location = new Point(269, 93);
-            this.button1.Name = "button1";
-            this.button1.Size = new Size(70, 21);
-            this.button1.TabIndex = 108;
-            this.button1.Text = "Get";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new EventHandler(this.button1_Click_1);
+            this.getButton.Location = new Point(269, 93);
+            this.getButton.Name = "getButton";
+            this.getButton.Size = new Size(70, 21);
+            this.getButton.TabIndex = 108;
+            this.getButton.Text = "Get";
+            this.getButton.UseVisualStyleBackColor = true;
+            this.getButton.Click += new EventHandler(this.getButton_Click);
             // 
             // customSlotName
             // 
@@ -1114,17 +1114,17 @@ namespace LagTester4K_v1
             this.customSlotNumber.Name = "customSlotNumber";
             this.customSlotNumber.Size = new Size(84, 21);
             this.customSlotNumber.TabIndex = 105;
-            this.customSlotNumber.SelectedIndexChanged += new EventHandler(this.customSlotNumber_SelectedIndexChanged_1);
+            this.customSlotNumber.SelectedIndexChanged += new EventHandler(this.customSlotNumber_SelectedIndexChanged);
             // 
-            // button2
+            // saveButton
             // 
-            this.button2.Location = new Point(176, 93);
-            this.button2.Name = "button2";
-            this.button2.Size = new Size(84, 21);
-            this.button2.TabIndex = 104;
-            this.button2.Text = "Save";
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new EventHandler(this.button2_Click);
+            this.saveButton.Location = new Point(176, 93);
+            this.saveButton.Name = "saveButton";
+            this.saveButton.Size = new Size(84, 21);
+            this.saveButton.TabIndex = 104;
+            this.saveButton.Text = "Save";
+            this.saveButton.UseVisualStyleBackColor = true;
+            this.saveButton.Click += new EventHandler(this.saveButton_Click);
             // 
             // label36
             // 

@@ -101,7 +101,7 @@ namespace LagTester4K_v1.Tests
 
         private static void cancel(RunningProgram program, CustomTimings dialog)
         {
-            program.Click(dialog, "button3");
+            program.Click(dialog, "cancelButton");
             RunningProgram.WaitFor(() => !Application.OpenForms.OfType<CustomTimings>().Contains(dialog));
         }
 
@@ -112,7 +112,7 @@ namespace LagTester4K_v1.Tests
         private static void saveThenGet(RunningProgram program, CustomTimings dialog)
         {
             ushort[] before = program.OnUI(() => program.Form.getCustomResolution(0));
-            program.OnUI(() => ((Button)find(dialog, "button2")).PerformClick());
+            program.OnUI(() => ((Button)find(dialog, "saveButton")).PerformClick());
             RunningProgram.WaitFor(() => !program.OnUI(() => program.Form.getCustomResolution(0)).SequenceEqual(before));
             setValues(program, dialog, new decimal[] { 1, 1, 1, 1, 1, 1, 1, 1 });
             program.OnUI(() =>
@@ -121,7 +121,7 @@ namespace LagTester4K_v1.Tests
                 ((ComboBox)find(dialog, "pixelClock")).SelectedIndex = -1;
                 foreach (string flag in m_flags)
                     ((CheckBox)find(dialog, flag)).Checked = false;
-                ((Button)find(dialog, "button1")).PerformClick();
+                ((Button)find(dialog, "getButton")).PerformClick();
             });
         }
 

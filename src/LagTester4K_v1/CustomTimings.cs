@@ -301,11 +301,11 @@ namespace LagTester4K_v1
                 // Stored divider indexes of 3 or more are ignored, and the current selection is
                 // kept, because each list holds only three entries. The pixel clock is restored the
                 // same way.
-                if (timing[8] < 3)
+                if (timing[8] < testSignalDivider.Items.Count)
                 {
                     testSignalDivider.SelectedIndex = timing[8];
                 }
-                if (timing[9] < 3)
+                if (timing[9] < sampleSignalLineDivider.Items.Count)
                 {
                     sampleSignalLineDivider.SelectedIndex = timing[9];
                 }

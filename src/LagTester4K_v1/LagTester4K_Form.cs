@@ -45,7 +45,7 @@ namespace LagTester4K_v1
             // Set up the video format combo box
             foreach (VideoFormat vf in LB4KHelper.getVideoFormats())
             {
-                if (vf.enumID < 241)
+                if (vf.enumID < (int)LB4KVideoFormat.kCustom1)
                 {
                     resolutionCombo.Items.Add(vf);
                 }
@@ -202,7 +202,7 @@ namespace LagTester4K_v1
                             {
                                 resolutionCombo.SelectedIndex = mode;
                             }
-                            else if (mode >= 241 && mode <= 254)
+                            else if (mode >= (int)LB4KVideoFormat.kCustom1 && mode <= 254)
                             {
                                 foreach (VideoFormat vf in resolutionCombo.Items)
                                 {
@@ -593,7 +593,7 @@ namespace LagTester4K_v1
                         }
 
                         // Only slots 0-9 are kept, to match the ten entries of customTimingsStore.
-                        if (result[5] < 10)
+                        if (result[5] < customTimingsStore.Length)
                         {
                             customTimingsStore[result[5]] = parameters;
                         }

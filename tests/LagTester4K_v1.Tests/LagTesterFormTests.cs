@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using PelriTro;
 using Xunit;
+using Win32Usb = LagTesterConfig.Win32Usb;
 
 namespace LagTester4K_v1.Tests
 {
@@ -136,17 +137,17 @@ namespace LagTester4K_v1.Tests
                 string unitPath = HIDDevice.FindDevice(LBProduct.LagTester4K).m_devPath;
                 Environment.SetEnvironmentVariable("LAGTESTER_DETACHED", "1");
                 // Paths are compared without regard to case.
-                deviceChange(program, 0x8004, 5, unitPath.ToUpper());
+                deviceChange(program, Win32Usb.DBT_DEVICEREMOVECOMPLETE, Win32Usb.DBT_DEVTYP_DEVICEINTERFACE, unitPath.ToUpper());
                 assertNoUnitShown(program);
                 Environment.SetEnvironmentVariable("LAGTESTER_DETACHED", null);
 
                 // Another product's interface, and a message about something other than an
                 // interface, do not bring the unit back.
-                deviceChange(program, 0x8000, 5, unitPath.Replace("pid_0001", "pid_0002"));
-                deviceChange(program, 0x8000, 2, unitPath);
+                deviceChange(program, Win32Usb.DBT_DEVICEARRIVAL, Win32Usb.DBT_DEVTYP_DEVICEINTERFACE, unitPath.Replace("pid_0001", "pid_0002"));
+                deviceChange(program, Win32Usb.DBT_DEVICEARRIVAL, 2, unitPath);
                 assertNoUnitShown(program);
 
-                deviceChange(program, 0x8000, 5, unitPath);
+                deviceChange(program, Win32Usb.DBT_DEVICEARRIVAL, Win32Usb.DBT_DEVTYP_DEVICEINTERFACE, unitPath);
                 Assert.Equal("LT4K000001", program.Text("serialLabel"));
                 Assert.True(program.OnUI(() => program.Form.Controls["sendSetReport"].Enabled));
             }
@@ -168,7 +169,7 @@ namespace LagTester4K_v1.Tests
             (Marshal.SystemDefaultCharSize == 2 ? Encoding.Unicode : Encoding.UTF8).GetBytes(path).CopyTo(layout, nameOffset);
             Marshal.Copy(layout, 0, broadcast, size);
             MethodInfo wndProc = typeof(LagTester4K_Form).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
-            program.OnUI(() => wndProc.Invoke(program.Form, new object[] { Message.Create(program.Form.Handle, 0x0219, new IntPtr(eventType), broadcast) }));
+            program.OnUI(() => wndProc.Invoke(program.Form, new object[] { Message.Create(program.Form.Handle, Win32Usb.WM_DEVICECHANGE, new IntPtr(eventType), broadcast) }));
             Marshal.FreeHGlobal(broadcast);
         }
 

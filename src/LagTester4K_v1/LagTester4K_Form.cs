@@ -158,7 +158,7 @@ namespace LagTester4K_v1
 
         protected virtual void OnDeviceArrived(EventArgs args, String path)        // Device arrived event handler. 
         {
-            if (!PelriTro.DevicePath.IsProduct(path, LBProduct.LagTester4K))
+            if (!DevicePath.IsProduct(path, LBProduct.LagTester4K))
             {
                 return;
             }
@@ -300,21 +300,18 @@ namespace LagTester4K_v1
         /// </summary>
         private string getDevicePathFromMessage(ref Message m)
         {
-            Win32Usb.DEV_BROADCAST_HDR devInterface = new Win32Usb.DEV_BROADCAST_HDR();
-
             // The LParam contains a pointer to a DEV_BROADCAST_INTERFACE structure that
             // identifies the device that was changed.
 
             // Fill the structure with information about the device.
             // Marshal copies data from an unmanaged block of memory to a managed object.
 
-            devInterface = (Win32Usb.DEV_BROADCAST_HDR)Marshal.PtrToStructure(m.LParam, typeof(Win32Usb.DEV_BROADCAST_HDR));
+            Win32Usb.DEV_BROADCAST_HDR devInterface = (Win32Usb.DEV_BROADCAST_HDR)Marshal.PtrToStructure(m.LParam, typeof(Win32Usb.DEV_BROADCAST_HDR));
 
             // Use the DBT_DEVICEINTERFACE structure.
             if (devInterface.dbch_devicetype == Win32Usb.DBT_DEVTYP_DEVICEINTERFACE)
             {
-                Win32Usb.DEV_BROADCAST_DEVICEINTERFACE_1 devInterfaceName = new Win32Usb.DEV_BROADCAST_DEVICEINTERFACE_1();
-                devInterfaceName = (Win32Usb.DEV_BROADCAST_DEVICEINTERFACE_1)Marshal.PtrToStructure(m.LParam, typeof(Win32Usb.DEV_BROADCAST_DEVICEINTERFACE_1));
+                Win32Usb.DEV_BROADCAST_DEVICEINTERFACE_1 devInterfaceName = (Win32Usb.DEV_BROADCAST_DEVICEINTERFACE_1)Marshal.PtrToStructure(m.LParam, typeof(Win32Usb.DEV_BROADCAST_DEVICEINTERFACE_1));
 
                 // The dbcc_name field of the DeviceBroadcastInterface structure contains the device
                 // name. Trim the rest of the structure to use only chars in the name.
@@ -341,12 +338,12 @@ namespace LagTester4K_v1
                     case (Win32Usb.DBT_DEVICEARRIVAL):
                         // The paramaters can also be something other than a device change. Only handle those for devices.
                         string path = getDevicePathFromMessage(ref m);
-                        OnDeviceArrived(new System.EventArgs(), path);
+                        OnDeviceArrived(new EventArgs(), path);
                         break;
 
                     case (Win32Usb.DBT_DEVICEREMOVECOMPLETE):
                         path = getDevicePathFromMessage(ref m);
-                        OnDeviceRemoved(new System.EventArgs(), path);
+                        OnDeviceRemoved(new EventArgs(), path);
                         break;
                 }
             }
@@ -382,7 +379,6 @@ namespace LagTester4K_v1
         void updateUI()
         {
             selectedDeviceCombo.Items.Clear();
-            int index = 0;
             if (selectedDevice != null)
             {
 
@@ -394,7 +390,6 @@ namespace LagTester4K_v1
                     {
                         selectedDeviceCombo.SelectedIndex = selectedDeviceCombo.Items.IndexOf(dev.details.serialNumber);
                     }
-                    index += 1;
                 }
                 sendSetReport.Enabled = true;
                 bootloadButton.Enabled = true;
@@ -498,21 +493,20 @@ namespace LagTester4K_v1
             {
                 // Scales so that the largest sample reaches the top of the panel. When the maximum
                 // is zero or below, a scale of 1 is kept to avoid dividing by zero.
-                calcvalue = (float)height / (float)maxvalue;
+                calcvalue = (float)height / maxvalue;
             }
             // Maps each pixel column to a sample. For example, a width of 351 with 100 samples
             // gives 3.51 pixels per sample, so column 10 draws sample 2. An empty sample array
             // gives Infinity here and sample 0 is read, which throws.
-            float division = (float)width / (float)sampleData.Length;
-            int lasti = 0;
+            float division = (float)width / sampleData.Length;
             for (int i = 0, x = 0; x < (width - 1); x++)
             {
-                i = (int)((float)x / (division));
+                i = (int)(x / division);
 
                 Point[] curPoint =
 {
                     new Point(x,height),
-                    new Point(x,height-(int)((float)sampleData[i]*calcvalue))
+                    new Point(x,height-(int)(sampleData[i]*calcvalue))
 
                 };
 
@@ -532,8 +526,7 @@ namespace LagTester4K_v1
             if (samples == null || samples.Length == 0) return;
             myPen.Width = 1;   // line/border thickness
             
-            Bitmap bitmap;
-            bitmap = new Bitmap(pixelResponse.Width, pixelResponse.Height);
+            Bitmap bitmap = new Bitmap(pixelResponse.Width, pixelResponse.Height);
 
             using (Graphics gx = Graphics.FromImage(bitmap))
             {
@@ -543,18 +536,17 @@ namespace LagTester4K_v1
                 short maxvalue = findMax(samples);
                 if (maxvalue > 0)
                 {
-                    calcvalue = (float)height / (float)maxvalue;
+                    calcvalue = (float)height / maxvalue;
                 }
-                float division = (float)width / (float)samples.Length;
+                float division = (float)width / samples.Length;
 
-                int lasti = 0;
                 for (int i = 0, x = 0; x < (width - 1); x++)
                 {
-                    i = (int)((float)x / (division));
+                    i = (int)(x / division);
                     Point[] curPoint =
 {
                         new Point(x,height),
-                        new Point(x,height-(int)((float)samples[i]*calcvalue))
+                        new Point(x,height-(int)(samples[i]*calcvalue))
 
                     };
 
@@ -634,7 +626,7 @@ namespace LagTester4K_v1
                 Console.WriteLine(dataToSend.Length);
                 for (int i = 0; i < dataToSend.Length; i++)
                 {
-                    Console.Write((int)dataToSend[i]);
+                    Console.Write(dataToSend[i]);
                     Console.Write(',');
                 }
                 Console.WriteLine();
@@ -659,9 +651,8 @@ namespace LagTester4K_v1
         {
             if (customTimingsStore[slotNumber] == null)
             {
-                ushort[] defaultData = new ushort[0];
                 Console.WriteLine(String.Format("non obj slotnumber {0}", slotNumber));
-                return defaultData;
+                return new ushort[0];
             }
             Console.WriteLine(String.Format("obj slotnumber {0}", slotNumber));
             return customTimingsStore[slotNumber];

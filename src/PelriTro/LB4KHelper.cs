@@ -21,7 +21,7 @@ namespace PelriTro
             {
                 VideoFormat newVal = new VideoFormat();
                 newVal.enumID = value;
-                newVal.name = LB4KHelper.stringForEnum((LB4KVideoFormat)value);
+                newVal.name = stringForEnum((LB4KVideoFormat)value);
                 returnVal.Add(newVal);
             }
             return returnVal.ToArray();
@@ -42,7 +42,7 @@ namespace PelriTro
             {
                 ClockRate newVal = new ClockRate();
                 newVal.enumID = value;
-                newVal.name = LB4KHelper.stringForEnum((LB4KPixelClockRate)value);
+                newVal.name = stringForEnum((LB4KPixelClockRate)value);
                 returnVal.Add(newVal);
             }
             return returnVal.ToArray();
@@ -268,8 +268,7 @@ namespace PelriTro
             {
                 // Each parameter is written low byte first. For example, 1920 (0x0780) becomes
                 // 0x80, 0x07.
-                byte[] tmpVal = new byte[] {(byte)(parameters[i] & 0xFF), (byte)((parameters[i] >> 8) & 0xFF)};
-                returnList.AddRange(tmpVal);
+                returnList.AddRange(new byte[] {(byte)(parameters[i] & 0xFF), (byte)((parameters[i] >> 8) & 0xFF)});
             }
                 
             // The resulting report is always 45 bytes long: a 5-byte header plus 20 parameters of

@@ -30,8 +30,8 @@ namespace LagTester4K_v1.Tests
                 saveThenGet(program, dialog);
                 Assert.Equal(timing, values(program, dialog));
                 Assert.Equal("MyTiming  ", text(program, dialog, "customSlotName"));
-                // Saved without choosing a clock, the timing keeps the stored one (index 19).
-                Assert.Equal(19, program.OnUI(() => program.Form.getCustomResolution(0))[11]);
+                // Saved without choosing a clock, the timing keeps the stored one, 148.5MHz.
+                Assert.Equal((int)LB4KPixelClockRate.p148_5MHz, program.OnUI(() => program.Form.getCustomResolution(0))[11]);
                 Assert.Equal("148.5MHz", text(program, dialog, "pixelClock"));
 
                 cancel(program, dialog);
